@@ -247,35 +247,35 @@ namespace LaserBreaker
 
             _sbatch.Begin();
 
-            _sbatch.Draw(_baseHistoria, Vector2.Zero, new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
+            _sbatch.Draw(_baseHistoria, Vector2.Zero, new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
 
             //dibuja la leyenda de la Age
-            _sbatch.DrawString(GlobalResources.Texts_40p, _ageName, new Vector2(292, 82), new Color(70, 70, 70, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_40p, _ageName, new Vector2(292, 82), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
             _sbatch.DrawString(GlobalResources.Texts_40p, _ageCaption, new Vector2(292, 82) + 
                 new Vector2(GlobalResources.Texts_40p.MeasureString(_ageName).X,0) + 
-                new Vector2(100,0), new Color(70, 70, 70, (byte)MathHelper.Clamp(mAlphaValueAGE, 0, 255)));
+                new Vector2(100,0), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueAGE, 0, 255)));
             
             if (mAlphaValueAGE >= 255)
             {
-                _sbatch.Draw(_AButton, new Rectangle(85, 600, 45, 45), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
-                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.StartGame, new Vector2(152, 614), new Color(70, 70, 70, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
-                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.StartGame, new Vector2(150, 612), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
+                _sbatch.Draw(_AButton, new Rectangle(85, 600, 45, 45), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.StartGame, new Vector2(152, 614), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.StartGame, new Vector2(150, 612), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
                 
-                _sbatch.Draw(_BButton, new Rectangle(350, 600, 45, 45), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
-                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(417, 614), new Color(70, 70, 70, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
-                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(415, 612), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
+                _sbatch.Draw(_BButton, new Rectangle(350, 600, 45, 45), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(417, 614), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(415, 612), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
             }
 
 
             for (i = 0; i < linesToDraw.Count; i++)
             {
-                _sbatch.DrawString(GlobalResources.Texts_17p, linesToDraw[i], new Vector2(StartingX - 2, StartingY + (i * Interliniate) - 2), new Color(70, 70, 70, (byte)MathHelper.Clamp(mAlphaValueAGE, 0, 255)));
-                _sbatch.DrawString(GlobalResources.Texts_17p, linesToDraw[i], new Vector2(StartingX, StartingY + (i * Interliniate)), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueAGE, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_17p, linesToDraw[i], new Vector2(StartingX - 2, StartingY + (i * Interliniate) - 2), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueAGE, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_17p, linesToDraw[i], new Vector2(StartingX, StartingY + (i * Interliniate)), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueAGE, 0, 255)));
             }
 
             //dibuja la leyenda de la Age
-            _sbatch.DrawString(GlobalResources.Texts_40p, _ageName, new Vector2(290, 80), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
-            _sbatch.DrawString(GlobalResources.Texts_40p, _ageCaption, new Vector2(290, 80) + new Vector2(GlobalResources.Texts_40p.MeasureString(_ageName).X, 0) + new Vector2(100,0), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueAGE, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_40p, _ageName, new Vector2(290, 80), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_40p, _ageCaption, new Vector2(290, 80) + new Vector2(GlobalResources.Texts_40p.MeasureString(_ageName).X, 0) + new Vector2(100,0), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueAGE, 0, 255)));
             
 
             _sbatch.End();

@@ -71,6 +71,8 @@ namespace LaserBreaker
 
         public void Rebuild()
         {
+            _agesImages.Clear();
+            zones = new bool[10];
             if (GameData.saveData.zone01Unlocked)
             {
                 _agesImages.Add(_game.Content.Load<Texture2D>("Levels/Miniatures/creation001"));
@@ -412,10 +414,10 @@ namespace LaserBreaker
             _sbatch.Draw(_bpixel, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, .3f));
             int aumentay = 0, aumentax = -1;
 
-            _sbatch.DrawString(GlobalResources.Texts_40p, _selectedAge + ": " + _Caption, new Vector2(262, 132), new Color(70, 70, 70, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
-            _sbatch.DrawString(GlobalResources.Texts_40p, "AGE ", new Vector2(117, 132), new Color(70, 70, 70, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
-            _sbatch.DrawString(GlobalResources.Texts_40p, _selectedAge + ": " + _Caption, new Vector2(260, 130), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
-            _sbatch.DrawString(GlobalResources.Texts_40p, "AGE ", new Vector2(115, 130), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_40p, _selectedAge + ": " + _Caption, new Vector2(262, 132), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_40p, "AGE ", new Vector2(117, 132), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_40p, _selectedAge + ": " + _Caption, new Vector2(260, 130), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_40p, "AGE ", new Vector2(115, 130), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
 
             for (int i = 0; i < _agesImages.Count; i++)
             {
@@ -428,10 +430,10 @@ namespace LaserBreaker
 
                 if (i + 1 == _selectedAge)
                 {
-                    _sbatch.Draw(_resalte, new Vector2(aumentax * 230 + 70, 290 + aumentay), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
+                    _sbatch.Draw(_resalte, new Vector2(aumentax * 230 + 70, 290 + aumentay), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
                 }
 
-                _sbatch.Draw(_agesImages[i], new Rectangle(aumentax * 230 + 80, 300 + aumentay, 216, 108), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
+                _sbatch.Draw(_agesImages[i], new Rectangle(aumentax * 230 + 80, 300 + aumentay, 216, 108), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
 
                 if (i + 1 != _selectedAge)
                 {
@@ -440,13 +442,13 @@ namespace LaserBreaker
             }
 
 
-            _sbatch.Draw(_AButton, new Rectangle(85, 600, 45, 45), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
-            _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.StartTraining, new Vector2(152, 614), new Color(70, 70, 70, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
-            _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.StartTraining, new Vector2(150, 612), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
+            _sbatch.Draw(_AButton, new Rectangle(85, 600, 45, 45), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.StartTraining, new Vector2(152, 614), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.StartTraining, new Vector2(150, 612), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
 
-            _sbatch.Draw(_BButton, new Rectangle(350, 600, 45, 45), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
-            _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(417, 614), new Color(70, 70, 70, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
-            _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(415, 612), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
+            _sbatch.Draw(_BButton, new Rectangle(350, 600, 45, 45), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(417, 614), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(415, 612), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
 
             _sbatch.End();
         }

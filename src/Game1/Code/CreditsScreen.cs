@@ -185,7 +185,7 @@ namespace LaserBreaker
 
             _sbatch.Draw(_BButton, new Rectangle(350, 600, 45, 45), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
             _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(417, 614), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
-            _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(415, 612), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(415, 612), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
 
             if (Guide.IsTrialMode)
             {
@@ -198,18 +198,18 @@ namespace LaserBreaker
                 if (GameData.CanIPurchase())
                 {
                     Caption = IngameTexts.Purchase;
-                    a = new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255));
+                    a = new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255));
                 }
                 else
                 {
                     Caption = IngameTexts.LoginPurchase;
-                    a = new Color(100, 100, 100, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255));
+                    a = new Color((byte)100, (byte)100, (byte)100, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255));
                 }
 
 
                 _sbatch.Draw(_YButton, new Rectangle(615, 600, 45, 45), a);
                 _sbatch.DrawString(GlobalResources.Texts_15p, Caption, new Vector2(682, 614), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
-                _sbatch.DrawString(GlobalResources.Texts_15p, Caption, new Vector2(680, 612), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, Caption, new Vector2(680, 612), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
                 #endregion
             }
 

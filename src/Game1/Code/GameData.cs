@@ -102,6 +102,15 @@ namespace LaserBreaker
         #endregion
         #endregion
 
+        // Modos de juego: 0 arcade, 1 multijugador y 7 training cuentan el tiempo hacia arriba, 9 panic hacia abajo
+        public enum ControlMode
+        {
+            SinglePlayer = 0,
+            ServerMultidPlayer = 1,
+            BestTime = 7,
+            ClockSpeedMode = 9
+        }
+
         public static void Init(ContentManager GameContentManager)
         {
 

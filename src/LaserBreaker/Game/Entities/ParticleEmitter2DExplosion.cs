@@ -149,7 +149,7 @@ namespace LaserBreaker
             if (_active)
             {
             // Start the spritebatch
-            spriteBatch.Begin(SpriteBlendMode.Additive);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
             // Go through the array of particles
             for (int i = 0; i < particles.Length; i++)

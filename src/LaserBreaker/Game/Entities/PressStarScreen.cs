@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 
 namespace LaserBreaker
@@ -207,7 +206,7 @@ namespace LaserBreaker
                             AlfaValueReset();
                             GameData.HidePressStartScreen = true;
                             GameData.BuildNewMainMenu = true;
-                            
+                            break;
                         }
                     }
                 
@@ -225,11 +224,11 @@ namespace LaserBreaker
 
             if (!GameData.ImportantNoticeShown)
             {
-                _sbatch.DrawString(GlobalResources.Texts_30p, IngameTexts.ImportantNotice, new Vector2(200 + 2, 150 + 2), new Color(70, 70, 70, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
-                _sbatch.DrawString(GlobalResources.Texts_30p, IngameTexts.ImportantNotice, new Vector2(200, 150), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_30p, IngameTexts.ImportantNotice, new Vector2(200 + 2, 150 + 2), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_30p, IngameTexts.ImportantNotice, new Vector2(200, 150), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
 
-                _sbatch.DrawString(GlobalResources.Texts_30p, "\n\n\n" + IngameTexts.ImportantNotice2, new Vector2(200 + 2, 150 + 2), new Color(70, 70, 70, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
-                _sbatch.DrawString(GlobalResources.Texts_30p, "\n\n\n"+IngameTexts.ImportantNotice2, new Vector2(200, 150), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_30p, "\n\n\n" + IngameTexts.ImportantNotice2, new Vector2(200 + 2, 150 + 2), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_30p, "\n\n\n"+IngameTexts.ImportantNotice2, new Vector2(200, 150), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueFB, 0, 255)));
             }
             else
             {
@@ -237,12 +236,12 @@ namespace LaserBreaker
                 _sbatch.Draw(_bpixel, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, .3f));
 
                 #region Texto A start
-                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.Press, new Vector2(102, 279), new Color(70, 70, 70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
-                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.ToContinue, new Vector2(GlobalResources.Texts_15p.MeasureString(IngameTexts.Press).Length() + _AButton.Width + 103, 279), new Color(70, 70, 70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.Press, new Vector2(102, 279), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.ToContinue, new Vector2(GlobalResources.Texts_15p.MeasureString(IngameTexts.Press).Length() + _AButton.Width + 103, 279), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
 
-                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.Press, new Vector2(100, 277), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
-                _sbatch.Draw(_AButton, new Rectangle((int)GlobalResources.Texts_15p.MeasureString(IngameTexts.Press).Length() + 100, 257, _AButton.Width, _AButton.Height), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
-                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.ToContinue, new Vector2(GlobalResources.Texts_15p.MeasureString(IngameTexts.Press).Length() + _AButton.Width + 101, 277), new Color(255, 255, 255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.Press, new Vector2(100, 277), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                _sbatch.Draw(_AButton, new Rectangle((int)GlobalResources.Texts_15p.MeasureString(IngameTexts.Press).Length() + 100, 257, _AButton.Width, _AButton.Height), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.ToContinue, new Vector2(GlobalResources.Texts_15p.MeasureString(IngameTexts.Press).Length() + _AButton.Width + 101, 277), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
                 #endregion
             }
 

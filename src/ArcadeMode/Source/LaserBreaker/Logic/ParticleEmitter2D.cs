@@ -10,7 +10,7 @@ namespace LaserBreaker
         SpriteBatch spriteBatch;
         Texture2D texture;
 
-        public Particle2D[] particles;
+        public Particle2DExplosion[] particles;
 
         public Vector2 position;
         public Vector2 _relativePosition;
@@ -104,11 +104,11 @@ namespace LaserBreaker
 
         public void LoadParticles()
         {
-            particles = new Particle2D[particleCount];
+            particles = new Particle2DExplosion[particleCount];
 
             for (int i = 0; i < particles.Length; i++)
             {
-                particles[i] = new Particle2D(0);
+                particles[i] = new Particle2DExplosion(0);
                 particles[i].Texture = texture;
                 particles[i].width = 24;
                 particles[i].height = 24;
@@ -141,7 +141,7 @@ namespace LaserBreaker
                     return;
                 }
 
-                Particle2D p = null;
+                Particle2DExplosion p = null;
 
                 //Make a new particle
                 for (int i = 0; i < particles.Length; i++)
@@ -192,7 +192,7 @@ namespace LaserBreaker
 
         public override void Draw(GameTime gameTime)
         {
-            spriteBatch.Begin(SpriteBlendMode.Additive);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
             //Draw particles
             for (int i = 0; i < particles.Length; i++)

@@ -1,0 +1,53 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Content;
+
+namespace LaserBreaker
+{
+    class IsClear
+    {
+        #region Members
+        Vector2 _centerPlayer1;
+        Vector2 _levelNameOrigin;
+        Vector2 _centerLevelName;
+        string _levelName;
+
+        SpriteBatch _spriteBatch;
+
+        double elapsed;
+        #endregion
+        public bool _AnimationFinished;
+        public IsClear(GraphicsDevice graphics, ContentManager content, int desplazamiento, int gameMode)
+        {
+            _spriteBatch = new SpriteBatch(graphics);
+            _levelName = "Level Clear";
+
+            _centerPlayer1.X = graphics.Viewport.Width / 4;
+            _centerPlayer1.Y = graphics.Viewport.Height / 2;
+
+            _centerLevelName = GlobalResources.LevelName.MeasureString(_levelName) / 2;
+
+            _levelNameOrigin = _centerPlayer1 - _centerLevelName;
+
+            _levelNameOrigin.X += desplazamiento;
+        }
+
+        public void Update(GameTime gameTime)
+        {
+            elapsed += gameTime.ElapsedGameTime.Milliseconds;
+
+            if (elapsed > 2000)
+            {
+                _AnimationFinished = true;
+            }
+        }
+
+        public void Draw(GameTime gameTime)
+        {
+            _spriteBatch.Begin();
+            _spriteBatch.DrawString(GlobalResources.LevelName, _levelName, new Vector2(_levelNameOrigin.X + 2, _levelNameOrigin.Y + 2), new Color((byte)70, (byte)70, (byte)70, (byte)255));
+            _spriteBatch.DrawString(GlobalResources.LevelName, _levelName, _levelNameOrigin, Color.White);
+            _spriteBatch.End();
+        }
+    }
+}
