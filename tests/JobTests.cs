@@ -401,6 +401,8 @@ public class JobTests
             game.Run(arcade.Update, 10);
             Assert.Equal(15, arcade._levelManager.GetActualLevel());
             Assert.False(GameData.AmIPlayingSingle);
+            game.Frames(1);
+            Assert.Equal(11, GameData.Level);
 
             Guide.SimulateTrialMode = false;
             game.Frames(1);

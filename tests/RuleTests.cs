@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Media;
@@ -301,21 +303,18 @@ public class RuleTests
     }
 
     [Fact]
-    public void Content_EveryBuiltAssetLoadsAsTheTypeTheCodeLoadsItAs()
+    public void Content_EveryAssetTheCodeNamesLoadsThroughTheGamesContentManager()
     {
+        var types = new Dictionary<string, Type> { { "Texture2D", typeof(Texture2D) }, { "SpriteFont", typeof(SpriteFont) }, { "SoundEffect", typeof(SoundEffect) }, { "Song", typeof(Song) }, { "List<string>", typeof(List<string>) } };
+        string src = Path.Combine(AppContext.BaseDirectory, "../../../../src");
+        var named = Directory.GetFiles(src, "*.cs", SearchOption.AllDirectories)
+            .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"Load<([\w<>]+)>\(@?""([^""]+)""\)"))
+            .Select(m => (type: types[m.Groups[1].Value], asset: m.Groups[2].Value)).Distinct().ToList();
         using (TestGame game = TestGame.Start())
         {
-            string[] files = Directory.GetFiles("Content", "*.xnb", SearchOption.AllDirectories);
-            foreach (string file in files)
-            {
-                string asset = Path.ChangeExtension(Path.GetRelativePath("Content", file), null).Replace('\\', '/');
-                if (asset.StartsWith("Fonts/")) game.Content.Load<SpriteFont>(asset);
-                else if (asset.StartsWith("Sounds/FX/")) game.Content.Load<SoundEffect>(asset);
-                else if (asset.StartsWith("Sounds/Music/")) game.Content.Load<Song>(asset);
-                else if (asset.StartsWith("Languages/")) game.Content.Load<List<string>>(asset);
-                else game.Content.Load<Texture2D>(asset);
-            }
-            Assert.True(files.Length > 200);
+            foreach (var (type, asset) in named)
+                typeof(ContentManager).GetMethod("Load").MakeGenericMethod(type).Invoke(game.Content, new object[] { asset });
+            Assert.True(named.Count > 60);
 
             // the sheets whose frames the code cuts
             Assert.Equal(new Point(5 * 90, 12 * 25), game.Content.Load<Texture2D>("Textures/Blocks/bb").Bounds.Size);
