@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using LaserBreaker;
 using LaserBreaker.Entities;
 using LaserBreaker.GameModes;
@@ -78,10 +79,14 @@ public class JobTests
             {
                 GameData.Level = 31;
                 GameData.PlayingTraining = true;
+                GameData.RestarMusicInMenu = true;
+                MediaPlayer.Stop();
                 string[] options = new string[6];
                 Menu menu = new Menu(game, "MainMenu/Back/INTROpng", options, game.Anim);
                 Assert.Equal(IngameTexts.OnePlayerGame, options[0]);
                 Assert.Equal(11, GameData.Level);
+                Assert.Equal(MediaState.Playing, MediaPlayer.State);
+                Assert.False(GameData.RestarMusicInMenu);
 
                 game.Press(menu.Update, Keys.A);
                 Assert.Equal(-1, menu.GiveOption());
@@ -336,12 +341,14 @@ public class JobTests
             Pads.Press(game, frame, Pads.Start);
             Assert.True(GameData.isPause);
             Assert.Equal(PlayerIndex.One, GameData.playerWhoRulesInPause);
+            Assert.Equal(MediaState.Paused, MediaPlayer.State);
             double clock = GameData.elapsedTime;
             game.Run(levels.Update, 1);
             Assert.Equal(clock, GameData.elapsedTime);
 
             Pads.Press(game, frame, Pads.Back);
             Assert.False(GameData.isPause);
+            Assert.Equal(MediaState.Playing, MediaPlayer.State);
             game.Run(levels.Update, 1);
             Assert.True(GameData.elapsedTime > clock);
 
