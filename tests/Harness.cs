@@ -150,7 +150,7 @@ static class Pads
     [DllImport(Sdl)] static extern void SDL_JoystickUpdate();
 
     // SDL's button and axis numbers
-    public const int A = 0, B = 1, X = 2, Y = 3, Back = 4, Start = 6, LeftX = 0, LeftY = 1;
+    public const int A = 0, B = 1, Y = 3, Back = 4, Start = 6, LeftX = 0, LeftY = 1;
 
     static List<IntPtr> _pads = new List<IntPtr>();
 
