@@ -276,9 +276,10 @@ namespace LaserBreaker
 
             if (Guide.IsTrialMode)
             {
-                string Caption = GameData.CanIPurchase() ? IngameTexts.Purchase : IngameTexts.LoginPurchase;
+                bool canPurchase = GameData.CanIPurchase();
+                string Caption = canPurchase ? IngameTexts.Purchase : IngameTexts.LoginPurchase;
 
-                _sbatch.Draw(_YButton, new Rectangle(615, 600, 45, 45), GameData.CanIPurchase() ? white : grey);
+                _sbatch.Draw(_YButton, new Rectangle(615, 600, 45, 45), canPurchase ? white : grey);
                 _sbatch.DrawString(GlobalResources.Texts_15p, Caption, new Vector2(682, 614), shadow);
                 _sbatch.DrawString(GlobalResources.Texts_15p, Caption, new Vector2(680, 612), white);
             }
