@@ -371,6 +371,8 @@ public class JobTests
         using (TestGame game = TestGame.Start(trial: false))
         {
             GameData.saveData.maxScores.Add(new MaxScoreStruct("Player 1", 7, 4200));
+            for (int i = 1; i <= 10; i++)
+                GameData.saveData.maxScores.Add(new MaxScoreStruct("Player 1", 1, i * 100));
             GameData.saveData.zone02Unlocked = true;
             GameData.saveData.DefaultLanguage = 3;
             GameData.SetDifficulty(2);
@@ -379,6 +381,7 @@ public class JobTests
         using (TestGame game = TestGame.Start(trial: false))
         {
             Assert.Equal(4200, GameData.saveData.maxScores[0]._score);
+            Assert.Equal(10, GameData.saveData.maxScores.Count);
             Assert.True(GameData.saveData.zone02Unlocked);
             Assert.Equal("Appuie sur", IngameTexts.Press);
             Assert.Equal(2, GameData.Difficulty);

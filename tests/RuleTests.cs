@@ -37,12 +37,12 @@ public class RuleTests
         return TestGame.Get<List<ParticleEmitter2D>>(lasers, "_laserList")[0];
     }
 
-    // fires from the wheel straight up, as Player does with the colour's key
-    static ParticleEmitter2D FireUp(TestGame game, Player player, Color color)
+    // fires from the wheel straight up (or at the given speed), as Player does with the colour's key
+    static ParticleEmitter2D FireUp(TestGame game, Player player, Color color, Vector2? speed = null)
     {
         player._blockManager.Update(game.Time(16));
         LaserManage lasers = Lasers(player);
-        lasers.ActivateLaser(player._wheelManager.GetPosition(), color, new Vector2(0, -GameData.LaserSpeed));
+        lasers.ActivateLaser(player._wheelManager.GetPosition(), color, speed ?? new Vector2(0, -GameData.LaserSpeed));
         if (color == Color.Green) lasers._greenLasers--;
         if (color == Color.Blue) lasers._blueLasers--;
         return Laser(lasers);
@@ -100,11 +100,11 @@ public class RuleTests
             Assert.Equal(100 + 2500 + 2000, player._scoreScreen._score);
             Assert.Empty(player._blockManager.getBlockList());
 
-            // the first laser, seen as accurate (one wall bound, no bound)
+            // the first laser, accurate: off the left wall and into the target
             player = new Player(game, LevelFile("0", "203,10", "2,0,0,0"), 1, 0);
-            FireUp(game, player, Color.Green)._amountWallBounds = 1;
+            FireUp(game, player, Color.Green, new Vector2(-6, -6.7f));
             Fly(game, player, () => !Lasers(player).GetLaserStatus());
-            Assert.Equal(2500 + 5000 + 2000 + 10000, player._scoreScreen._score);
+            Assert.Equal(2500 + 5000 + 10000, player._scoreScreen._score);
         }
     }
 

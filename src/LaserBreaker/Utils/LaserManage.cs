@@ -288,7 +288,7 @@ namespace LaserBreaker.Utils
                                 _scoreCount.AddScore(2500);
                             }
 
-                            if (rebote._isGoal && this._laserList[0]._amountWallBounds == 1 && this._laserList[0]._amountBounds == 0)
+                            if (rebote._isGoal && this._laserList[0]._amountWallBounds == 1 && this._laserList[0]._amountBounds == 1)
                             {
                                 _messageManager.AddMessage("Accurate shot bonus", new Vector2(this._laserList[0].position.X, this._laserList[0].position.Y));
 

@@ -461,6 +461,7 @@ namespace LaserBreaker.Utils
                         }
                     }
 
+                    _nrScreenFinished = 0;
                     for (int i = 0; i < _nrScreen.Count; i++)
                     {
                         _nrScreen[i].Update(gameTime);

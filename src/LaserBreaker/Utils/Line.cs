@@ -113,8 +113,8 @@ namespace LaserBreaker
             float maxY = Math.Max(line2_point1.Y, line2_point2.Y);
             //limpiar el retorno si esta out of boundaries
 
-            if (intersectionPoint.X > minX && intersectionPoint.X < maxX &&
-                intersectionPoint.Y > minY && intersectionPoint.Y < maxY)
+            if (intersectionPoint.X >= minX && intersectionPoint.X <= maxX &&
+                intersectionPoint.Y >= minY && intersectionPoint.Y <= maxY)
             {
                 //retorna el valor
             }
@@ -129,8 +129,8 @@ namespace LaserBreaker
             maxY = Math.Max(line1_point1.Y, line1_point2.Y);
             //limpiar el retorno si esta fuera
 
-            if (intersectionPoint.X > minX && intersectionPoint.X < maxX &&
-                intersectionPoint.Y > minY && intersectionPoint.Y < maxY)
+            if (intersectionPoint.X >= minX && intersectionPoint.X <= maxX &&
+                intersectionPoint.Y >= minY && intersectionPoint.Y <= maxY)
             {
                 //retorna el valor
             }

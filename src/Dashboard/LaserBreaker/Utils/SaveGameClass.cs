@@ -37,12 +37,12 @@ namespace LaserBreaker.Utils
                     if (_sg.maxScores.Count > 10)
                     {
                         int count2 = _sg.maxScores.Count - 10;
-                        _sg.maxScores.RemoveRange(0, count2);
+                        _sg.maxScores.RemoveRange(10, count2);
                     }
                     if (_sg.maxScoresSurvival.Count > 10)
                     {
                         int count2 = _sg.maxScoresSurvival.Count - 10;
-                        _sg.maxScoresSurvival.RemoveRange(0, count2);
+                        _sg.maxScoresSurvival.RemoveRange(10, count2);
                     }
 
                     try

@@ -181,6 +181,7 @@ namespace LaserBreaker
             #region lanzar tiempo hasta que acaben las animaciones
             if (animationsFinished != _player.Count)
             {
+                animationsFinished = 0;
                 for (int i = 0; i < _player.Count; i++)
                 {
                     if (_player[i]._levelNameAnim._AnimationFinished)
