@@ -103,12 +103,12 @@ namespace LaserBreaker
         #endregion
 
         // Modos de juego: 0 arcade, 1 multijugador y 7 training cuentan el tiempo hacia arriba, 9 panic hacia abajo
-        public enum ControlMode
+        public enum GameMode
         {
-            SinglePlayer = 0,
-            ServerMultidPlayer = 1,
-            BestTime = 7,
-            ClockSpeedMode = 9
+            Arcade = 0,
+            Multiplayer = 1,
+            Training = 7,
+            Panic = 9
         }
 
         public static void Init(ContentManager GameContentManager)

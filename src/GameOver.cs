@@ -39,7 +39,7 @@ namespace LaserBreaker
         public void Update(GameTime gameTime)
         {
             elapsed += gameTime.ElapsedGameTime.Milliseconds;
-            if (_gameMode != 1)
+            if (_gameMode != (int)GameData.GameMode.Multiplayer)
             {
                 MediaPlayer.Stop();
             }

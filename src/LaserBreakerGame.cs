@@ -160,7 +160,7 @@ namespace LaserBreaker
                     #region conditionals
                 if (_MainMenu != null)
                 {
-                    if ((_MainMenu.GiveOption() == 0) || (_MainMenu.GiveOption() == 9) || (_MainMenu.GiveOption() == 7))
+                    if ((_MainMenu.GiveOption() == (int)GameData.GameMode.Arcade) || (_MainMenu.GiveOption() == (int)GameData.GameMode.Panic) || (_MainMenu.GiveOption() == (int)GameData.GameMode.Training))
                     {
                         if (_singlePlayerMode == null)
                         {
@@ -188,7 +188,7 @@ namespace LaserBreaker
                     }
                     else { _singlePlayerMode = null; }
 
-                    if (_MainMenu.GiveOption() == 1 && _multiPlayerMode == null)
+                    if (_MainMenu.GiveOption() == (int)GameData.GameMode.Multiplayer && _multiPlayerMode == null)
                     {
 
                         if (Gamer.SignedInGamers.Count < 2)

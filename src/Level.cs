@@ -137,7 +137,7 @@ namespace LaserBreaker
         {//if true not update
             if (!GameData.isPause)
             {
-            if(_gameMode == 1)
+            if(_gameMode == (int)GameData.GameMode.Multiplayer)
             {
                 int GameOvercount = 0;
              
@@ -160,7 +160,7 @@ namespace LaserBreaker
             
 
             #region draftHideWhatWeDontWant
-            if (GameData.Player2Asigned || _gameMode!=1)
+            if (GameData.Player2Asigned || _gameMode != (int)GameData.GameMode.Multiplayer)
             {
                 _back.Update(gametime);
                 if (!_back._MusicEnabled)
@@ -286,7 +286,7 @@ namespace LaserBreaker
                 }
             }            
 
-            if (_gameMode == 0 || _gameMode == 9 || _gameMode == 7 || _gameMode == 1)
+            if (_gameMode == (int)GameData.GameMode.Arcade || _gameMode == (int)GameData.GameMode.Panic || _gameMode == (int)GameData.GameMode.Training || _gameMode == (int)GameData.GameMode.Multiplayer)
             {
                 if (GameOverAnimFinished == _player.Count)
                 {

@@ -37,7 +37,7 @@ namespace LaserBreaker
         // segunda lista: arcade, panic, training
         string[] _onePlayerOptions;
         string[] _onePlayerCaptions;
-        int[] _onePlayerValues = { 0, 9, 7 };
+        int[] _onePlayerValues = { (int)GameData.GameMode.Arcade, (int)GameData.GameMode.Panic, (int)GameData.GameMode.Training };
 
         bool _showOnePlayerOptions;
         int _selectedOption;
@@ -90,7 +90,7 @@ namespace LaserBreaker
             _onePlayerOptions = new string[] { IngameTexts.ArcadeMode, IngameTexts.PanicMode, IngameTexts.TrainingMode };
             _onePlayerCaptions = new string[] { IngameTexts.ArcadeModeCaption, IngameTexts.PanicModeCaption, IngameTexts.TrainingModeCaption };
 
-            _selectAgeScreen = new SelectAge(game, 7, anim, _bpixel, background);
+            _selectAgeScreen = new SelectAge(game, (int)GameData.GameMode.Training, anim, _bpixel, background);
 
             //al volver de una partida vuelve la musica del menu
             if (GameData.RestarMusicInMenu)
@@ -122,7 +122,7 @@ namespace LaserBreaker
 
                 if (_selectAgeScreen._IHaveSelectedAge)
                 {
-                    _option = 7;
+                    _option = (int)GameData.GameMode.Training;
                 }
                 return;
             }
@@ -195,7 +195,7 @@ namespace LaserBreaker
                 {
                     SetOption(_optionValues[_selectedOption]);
                 }
-                else if (_onePlayerValues[_selectedOption] == 7)
+                else if (_onePlayerValues[_selectedOption] == (int)GameData.GameMode.Training)
                 {
                     _showSelectAge = true;
                 }

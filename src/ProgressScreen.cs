@@ -72,7 +72,7 @@ namespace LaserBreaker
             _bpixel = bpixel;
             _background = GameData.GlobalContentManager.Load<Texture2D>(background);
 
-            if (gameMode == 9)
+            if (gameMode == (int)GameData.GameMode.Panic)
             {
                 _caption = "PANIC MODE PROGRESS";
             }

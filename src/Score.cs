@@ -128,14 +128,14 @@ namespace LaserBreaker
            
             _spriteBatch.DrawString(GlobalResources.Texts_30p, _lasersAvailables.ToString(), new  Vector2(_levelNameOrigin.X +152, _levelNameOrigin.Y + 102), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
             _spriteBatch.DrawString(GlobalResources.Texts_30p, _lasersAvailables.ToString(), new  Vector2(_levelNameOrigin.X +150, _levelNameOrigin.Y + 100), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
-            if (_gameMode == 0 || _gameMode == 1 || _gameMode == 7)
+            if (_gameMode == (int)GameData.GameMode.Arcade || _gameMode == (int)GameData.GameMode.Multiplayer || _gameMode == (int)GameData.GameMode.Training)
             {
                 _spriteBatch.DrawString(GlobalResources.Texts_30p, (GameData.MaxTime - _consumedTime ).ToString("####.##"), new  Vector2(_levelNameOrigin.X +152, _levelNameOrigin.Y + 152), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
                 _spriteBatch.DrawString(GlobalResources.Texts_30p, (GameData.MaxTime - _consumedTime).ToString("####.##"), new  Vector2(_levelNameOrigin.X +150, _levelNameOrigin.Y + 150), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
             }
             else
             {
-                if (_gameMode == 9)
+                if (_gameMode == (int)GameData.GameMode.Panic)
                 {
                     _spriteBatch.DrawString(GlobalResources.Texts_30p, _consumedTime.ToString("####.##"), new Vector2(_levelNameOrigin.X + 152, _levelNameOrigin.Y + 152), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
                     _spriteBatch.DrawString(GlobalResources.Texts_30p, _consumedTime.ToString("####.##"), new Vector2(_levelNameOrigin.X + 150, _levelNameOrigin.Y + 150), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));                  

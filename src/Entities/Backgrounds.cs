@@ -38,7 +38,7 @@ namespace LaserBreaker.Entities
             _marco = marco;
             _spriteBatch = new SpriteBatch(game.GraphicsDevice);
             _gameMode = gameMode;
-            if (gameMode == (int)GameData.ControlMode.SinglePlayer)
+            if (gameMode == (int)GameData.GameMode.Arcade)
                 GameData.elapsedTime = 0;
         }
 
@@ -46,7 +46,7 @@ namespace LaserBreaker.Entities
         {
             if (_updateTime) //si le he dicho al background que tiene que hacer update del tiempo
             {
-                if (_gameMode == (int)GameData.ControlMode.SinglePlayer || _gameMode == (int)GameData.ControlMode.ServerMultidPlayer || _gameMode == (int)GameData.ControlMode.BestTime)
+                if (_gameMode == (int)GameData.GameMode.Arcade || _gameMode == (int)GameData.GameMode.Multiplayer || _gameMode == (int)GameData.GameMode.Training)
                 {
                     GameData.elapsedTime += gameTime.ElapsedGameTime.TotalSeconds;//sumo el tiempo transcurrido
                     if (GameData.elapsedTime > 90)
@@ -54,7 +54,7 @@ namespace LaserBreaker.Entities
                     else
                         _ColorToPaintTime = Color.White;
                 }
-                if (_gameMode == (int)GameData.ControlMode.ClockSpeedMode)
+                if (_gameMode == (int)GameData.GameMode.Panic)
                 {
                     GameData.elapsedTime -= gameTime.ElapsedGameTime.TotalSeconds;
 

@@ -187,7 +187,7 @@ namespace LaserBreaker.Entities
                 _gameOverScreen.Update(gametime);
             }
 
-            if (GameData.elapsedTime <= 0 && _gameMode == 9)
+            if (GameData.elapsedTime <= 0 && _gameMode == (int)GameData.GameMode.Panic)
             {
                 _isGameOver = true;
                 GameData.elapsedTime = 0.0;
@@ -223,7 +223,7 @@ namespace LaserBreaker.Entities
                 _zeroLasersScreen.Update(gametime);
             }
 
-            if (_gameMode == 0 || _gameMode == 1 || _gameMode == 7)
+            if (_gameMode == (int)GameData.GameMode.Arcade || _gameMode == (int)GameData.GameMode.Multiplayer || _gameMode == (int)GameData.GameMode.Training)
             {
                 if (GameData.elapsedTime >= GameData.MaxTime)
                 {

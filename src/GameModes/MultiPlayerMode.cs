@@ -20,7 +20,7 @@ namespace LaserBreaker.GameModes
         {
             GameData.SetDifficulty(GameData.Difficulty);
 
-            _levelManager.Add(new LevelManager(game, 2, 1));
+            _levelManager.Add(new LevelManager(game, 2, (int)GameData.GameMode.Multiplayer));
 
             // Disable Pause Showing
             GameData.PauseEnabled = false;

@@ -49,7 +49,7 @@ namespace LaserBreaker.GameModes
                 if (_gameFinished)
                 {
 
-                    if (_gameMode != 7)
+                    if (_gameMode != (int)GameData.GameMode.Training)
 
                     {
                         if (_progressScreen == null)
@@ -113,7 +113,7 @@ namespace LaserBreaker.GameModes
                 }
                 else
                 {
-                    if (_progressScreen != null && !_progressScreen._ImFinished && _gameMode != 7)
+                    if (_progressScreen != null && !_progressScreen._ImFinished && _gameMode != (int)GameData.GameMode.Training)
                     {
                         _progressScreen.Draw(gameTime);
                     }

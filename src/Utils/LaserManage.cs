@@ -324,7 +324,7 @@ namespace LaserBreaker.Utils
         {
             if (_laserList[0]._amountBounds > 0 && _wheelManager.GetActiveWheel()._area.Contains(new Point((int)_laserList[0]._relativePosition.X, (int)_laserList[0]._relativePosition.Y)))
             {
-                if (_gameMode != 1)
+                if (_gameMode != (int)GameData.GameMode.Multiplayer)
                     GameData.Lives--;
                 else
                 {

@@ -34,7 +34,7 @@ namespace LaserBreaker.Utils
         public LevelManager(Game game, int players, int gameMode)
         {
 
-            if (gameMode == 7)
+            if (gameMode == (int)GameData.GameMode.Training)
                 GameData.PlayingTraining = true;
 
             _gameMode = gameMode;
@@ -42,10 +42,10 @@ namespace LaserBreaker.Utils
 
             GameData.Reset();
 
-            if(gameMode == 0 || gameMode == 1 || gameMode == 7)
+            if(gameMode == (int)GameData.GameMode.Arcade || gameMode == (int)GameData.GameMode.Multiplayer || gameMode == (int)GameData.GameMode.Training)
                 GameData.SetTimeCrecent();
 
-            if (gameMode == 9)
+            if (gameMode == (int)GameData.GameMode.Panic)
                 GameData.SetTimeDecrecent();
 
 
@@ -71,16 +71,16 @@ namespace LaserBreaker.Utils
 
             string levelPath = "Content/Levels/Level_" + _currentLevel.ToString() + ".txt";
 
-            if(_currentLevel != 1 && _gameMode == 9)
+            if(_currentLevel != 1 && _gameMode == (int)GameData.GameMode.Panic)
                 GameData.elapsedTime += 5;
 
-            if (_gameMode == 1 || _gameMode == 7)
+            if (_gameMode == (int)GameData.GameMode.Multiplayer || _gameMode == (int)GameData.GameMode.Training)
                 GameData.elapsedTime = 0;
 
             if (_currentLevel == 1 || _currentLevel % 5 == 1)
             {
                 _historyScreen = new HistoryScreen(_game, _currentLevel);
-                if (_gameMode == 0)
+                if (_gameMode == (int)GameData.GameMode.Arcade)
                 {
                     _unlocked = new AgeUnlockedScreen(_game, _currentLevel);
                     if (_unlocked._ImFinished)
@@ -127,7 +127,7 @@ namespace LaserBreaker.Utils
                  if (!GameData.AmIPlayingMulti)
                  {
 
-                     if (_gameMode != 9)
+                     if (_gameMode != (int)GameData.GameMode.Panic)
                          GameData.elapsedTime = 0;
 
 
@@ -155,7 +155,7 @@ namespace LaserBreaker.Utils
             {
                  int thePlayerWhoFinished = LevelArray[_currentLevel].GetStatusZeroLasers();
 
-                 if (_gameMode != 1 && _gameMode != 9)
+                 if (_gameMode != (int)GameData.GameMode.Multiplayer && _gameMode != (int)GameData.GameMode.Panic)
                  {
                      GameData.Lives--;
                      GameData.elapsedTime = 0;
@@ -166,7 +166,7 @@ namespace LaserBreaker.Utils
 
                      LevelArray[_currentLevel].RestartPlayer(LevelArray[_currentLevel].GetStatusZeroLasers(), true);
                  }
-                 else if (_gameMode == 1)
+                 else if (_gameMode == (int)GameData.GameMode.Multiplayer)
                  {
                      if (thePlayerWhoFinished == 1)
                      {
@@ -180,7 +180,7 @@ namespace LaserBreaker.Utils
 
                      LevelArray[_currentLevel].RestartPlayer(thePlayerWhoFinished, false);
                  }
-                 else if (_gameMode == 9)
+                 else if (_gameMode == (int)GameData.GameMode.Panic)
                  {
                      GameData.Lives--;
                      LevelArray[_currentLevel].RestartPlayer(LevelArray[_currentLevel].GetStatusZeroLasers(), true);
@@ -193,7 +193,7 @@ namespace LaserBreaker.Utils
             {
                 int thePlayerWhoFinished = LevelArray[_currentLevel].GetStatusTimeOver();
 
-                if (_gameMode != 1 && _gameMode != 9)
+                if (_gameMode != (int)GameData.GameMode.Multiplayer && _gameMode != (int)GameData.GameMode.Panic)
                 {
                     GameData.Lives--;
                     GameData.elapsedTime = 0;
@@ -204,7 +204,7 @@ namespace LaserBreaker.Utils
 
                     LevelArray[_currentLevel].RestartPlayer(LevelArray[_currentLevel].GetStatusTimeOver(), true);
                 }
-                else if (_gameMode == 1)
+                else if (_gameMode == (int)GameData.GameMode.Multiplayer)
                 {
                     if (thePlayerWhoFinished == 1)
                     {
@@ -224,7 +224,7 @@ namespace LaserBreaker.Utils
 
                     LevelArray[_currentLevel].RestartPlayer(thePlayerWhoFinished, false);
                 }
-                else if (_gameMode == 9)
+                else if (_gameMode == (int)GameData.GameMode.Panic)
                 {
                     GameData.Lives -= 1000;
                 }
@@ -257,7 +257,7 @@ namespace LaserBreaker.Utils
             #endregion
 
 
-            if (_gameMode != 1)
+            if (_gameMode != (int)GameData.GameMode.Multiplayer)
             {
                 if (LevelArray[_currentLevel].GetStatusIsClear())
                 {
@@ -371,7 +371,7 @@ namespace LaserBreaker.Utils
                 *********************************************************************/
 
 
-                if (_gameMode == 0 || _gameMode == 9)
+                if (_gameMode == (int)GameData.GameMode.Arcade || _gameMode == (int)GameData.GameMode.Panic)
                 {
                     if (_InsertedScore.Count > 0)
                     {
@@ -381,7 +381,7 @@ namespace LaserBreaker.Utils
                         string jugador = GameData.gamertag;
                         if (!_InsertedScore[0])
                         {
-                            if (_gameMode == 0)
+                            if (_gameMode == (int)GameData.GameMode.Arcade)
                             {
                                 if (GameData.saveData.maxScores.Count < 10 || _score > GameData.saveData.maxScores[GameData.saveData.maxScores.Count - 1]._score)
                                 {
@@ -391,7 +391,7 @@ namespace LaserBreaker.Utils
                                     GameData.saveData.maxScores.Add(new MaxScoreStruct(jugador, _currentLevel, Convert.ToInt32(_score)));
                                 }
                             }
-                            else if (_gameMode == 9)
+                            else if (_gameMode == (int)GameData.GameMode.Panic)
                             {
                                 if (GameData.saveData.maxScoresSurvival.Count < 10 || _score > GameData.saveData.maxScoresSurvival[GameData.saveData.maxScoresSurvival.Count - 1]._score)
                                 {
@@ -425,7 +425,7 @@ namespace LaserBreaker.Utils
             if (LevelArray[_currentLevel].GetStatusGameOver()
                 || (LevelArray[_currentLevel].GetStatusIsClear() && _currentLevel == GameData.LastLevel))
             {
-                if (_gameMode == 0 || _gameMode == 9)
+                if (_gameMode == (int)GameData.GameMode.Arcade || _gameMode == (int)GameData.GameMode.Panic)
                 {
                     for (int i = 0; i < _InsertedNrScreen.Count; i++)
                     {
@@ -433,7 +433,7 @@ namespace LaserBreaker.Utils
                         _score = LevelArray[_currentLevel]._player[i]._score;
 
                         bool isNewRecord;
-                        if (_gameMode == 9)
+                        if (_gameMode == (int)GameData.GameMode.Panic)
                             isNewRecord = GameData.saveData.maxScoresSurvival.Count < 10 || _score > GameData.saveData.maxScoresSurvival[GameData.saveData.maxScoresSurvival.Count - 1]._score;
                         else
                             isNewRecord = GameData.saveData.maxScores.Count < 10 || _score > GameData.saveData.maxScores[GameData.saveData.maxScores.Count - 1]._score;
