@@ -175,57 +175,57 @@ namespace LaserBreaker
             _sbatch.Draw(_bpixel,new Rectangle(0,0,1280,720),new Color(0.0f,0.0f,0.0f,0.3f));
 
 
-            _sbatch.DrawString(GlobalResources.Texts_15p, "GAMERTAG", new Vector2(162, 172), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-            _sbatch.DrawString(GlobalResources.Texts_15p, "LEVEL", new Vector2(382, 172), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-            _sbatch.DrawString(GlobalResources.Texts_15p, "SCORE", new Vector2(502, 172), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
+            _sbatch.DrawString(GlobalResources.Texts_15p, "GAMERTAG", new Vector2(162, 172), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_15p, "LEVEL", new Vector2(382, 172), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_15p, "SCORE", new Vector2(502, 172), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
 
-            _sbatch.DrawString(GlobalResources.Texts_15p, "GAMERTAG", new Vector2(160, 170), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-            _sbatch.DrawString(GlobalResources.Texts_15p, "LEVEL", new Vector2(380, 170), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-            _sbatch.DrawString(GlobalResources.Texts_15p, "SCORE", new Vector2(500, 170), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
+            _sbatch.DrawString(GlobalResources.Texts_15p, "GAMERTAG", new Vector2(160, 170), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_15p, "LEVEL", new Vector2(380, 170), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_15p, "SCORE", new Vector2(500, 170), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
 
             if (_showSurvivalMode)
             {
-                _sbatch.DrawString(GlobalResources.Texts_15p, "PANIC MODE", new Vector2(281, 127), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-                _sbatch.DrawString(GlobalResources.Texts_15p, "PANIC MODE", new Vector2(280, 125), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, "PANIC MODE", new Vector2(281, 127), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, "PANIC MODE", new Vector2(280, 125), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
                 for (Int32 i = 0; i < GameData.saveData.maxScoresSurvival.Count; ++i)
                 {
-                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScoresSurvival[i]._gamertag, new Vector2(162, 202 + (30 * i)), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScoresSurvival[i]._level.ToString(), new Vector2(382, 202 + (30 * i)), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScoresSurvival[i]._score.ToString(), new Vector2(502, 202 + (30 * i)), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
+                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScoresSurvival[i]._gamertag, new Vector2(162, 202 + (30 * i)), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScoresSurvival[i]._level.ToString(), new Vector2(382, 202 + (30 * i)), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScoresSurvival[i]._score.ToString(), new Vector2(502, 202 + (30 * i)), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
 
-                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScoresSurvival[i]._gamertag, new Vector2(160, 200 + (30 * i)), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScoresSurvival[i]._level.ToString(), new Vector2(380, 200 + (30 * i)), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScoresSurvival[i]._score.ToString(), new Vector2(500, 200 + (30 * i)), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
+                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScoresSurvival[i]._gamertag, new Vector2(160, 200 + (30 * i)), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScoresSurvival[i]._level.ToString(), new Vector2(380, 200 + (30 * i)), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScoresSurvival[i]._score.ToString(), new Vector2(500, 200 + (30 * i)), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
                 }
             }
             else if (_showArcadeMode)
             {
-                _sbatch.DrawString(GlobalResources.Texts_15p, "ARCADE MODE", new Vector2(282, 127), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-                _sbatch.DrawString(GlobalResources.Texts_15p, "ARCADE MODE", new Vector2(280, 125), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, "ARCADE MODE", new Vector2(282, 127), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, "ARCADE MODE", new Vector2(280, 125), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
 
                 for (int i = 0; i < GameData.saveData.maxScores.Count; ++i)
                 {
-                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScores[i]._gamertag, new Vector2(162, 202 + (30 * i)), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScores[i]._level.ToString(), new Vector2(382, 202 + (30 * i)), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScores[i]._score.ToString(), new Vector2(502, 202 + (30 * i)), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
+                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScores[i]._gamertag, new Vector2(162, 202 + (30 * i)), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScores[i]._level.ToString(), new Vector2(382, 202 + (30 * i)), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScores[i]._score.ToString(), new Vector2(502, 202 + (30 * i)), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
 
-                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScores[i]._gamertag, new Vector2(160, 200 + (30 * i)), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScores[i]._level.ToString(), new Vector2(380, 200 + (30 * i)), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScores[i]._score.ToString(), new Vector2(500, 200 + (30 * i)), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
+                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScores[i]._gamertag, new Vector2(160, 200 + (30 * i)), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScores[i]._level.ToString(), new Vector2(380, 200 + (30 * i)), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                    _sbatch.DrawString(GlobalResources.Texts_15p, GameData.saveData.maxScores[i]._score.ToString(), new Vector2(500, 200 + (30 * i)), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
                 }
             }
             if (_showSurvivalMode)
             {
-                _sbatch.Draw(_flechai, new Vector2(245, 117), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
+                _sbatch.Draw(_flechai, new Vector2(245, 117), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
             }
             if (_showArcadeMode)
             {
-                _sbatch.Draw(_flechad, new Vector2(280 + GlobalResources.Texts_15p.MeasureString("ARCADE MODE").X + 10, 117), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
+                _sbatch.Draw(_flechad, new Vector2(280 + GlobalResources.Texts_15p.MeasureString("ARCADE MODE").X + 10, 117), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
             }
 
-            _sbatch.Draw(_BButton, new Rectangle(350, 600, 45, 45), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, (float)0, (float)255)));
-           _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(417, 614), new Color((byte)70, (byte)70, (byte)70, (byte)(MathHelper.Clamp((float)mAlphaValue, (float)0, (float)255))));
-            _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(415, 612), new Color((byte)255, (byte)255, (byte)255, (byte)(MathHelper.Clamp((float)mAlphaValue, (float)0, (float)255))));
+            _sbatch.Draw(_BButton, new Rectangle(350, 600, 45, 45), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+           _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(417, 614), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.BackToMainMenu, new Vector2(415, 612), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
 
             if (Guide.IsTrialMode)
             {
@@ -235,16 +235,16 @@ namespace LaserBreaker
                 if (GameData.CanIPurchase())
                 {
                     buttonPurchase = IngameTexts.Purchase;
-                    ButtonFontColor = new Color((byte)255, (byte)255, (byte)255, (byte)(MathHelper.Clamp((float)mAlphaValueForBack, (float)0, (float)255)));
+                    ButtonFontColor = new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255));
                 }
                 else
                 {
                     buttonPurchase = IngameTexts.LoginPurchase;
-                    ButtonFontColor = new Color((byte)100, (byte)100, (byte)100, (byte)(MathHelper.Clamp((float)mAlphaValueForBack, (float)0, (float)255)));
+                    ButtonFontColor = new Color((byte)100, (byte)100, (byte)100, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255));
                 }
                 _sbatch.Draw(_YButton, new Rectangle(615, 600, 45, 45), ButtonFontColor);
-                _sbatch.DrawString(GlobalResources.Texts_15p, buttonPurchase, new Vector2(682, 614), new Color((byte)70, (byte)70, (byte)70, (byte)(MathHelper.Clamp((float)mAlphaValueForBack, (float)0, (float)255))));
-                _sbatch.DrawString(GlobalResources.Texts_15p, buttonPurchase, new Vector2(680, 612), new Color((byte)255, (byte)255, (byte)255, (byte)(MathHelper.Clamp((float)mAlphaValueForBack, (float)0, (float)255))));
+                _sbatch.DrawString(GlobalResources.Texts_15p, buttonPurchase, new Vector2(682, 614), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, buttonPurchase, new Vector2(680, 612), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
             }
 
 

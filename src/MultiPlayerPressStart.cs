@@ -100,8 +100,8 @@ namespace LaserBreaker
           
             _spriteBatch.DrawString(GlobalResources.LevelName, _levelName, new Vector2(_levelNameOrigin.X+2, _levelNameOrigin.Y+2), new Color(70,70,70,255));
             _spriteBatch.DrawString(GlobalResources.LevelName, _levelName, _levelNameOrigin, Color.White);
-            _spriteBatch.DrawString(GlobalResources.LevelName, _caption, new Vector2(_captionNameOrigin.X+2, _captionNameOrigin.Y+2), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
-            _spriteBatch.DrawString(GlobalResources.LevelName, _caption, _captionNameOrigin, new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.LevelName, _caption, new Vector2(_captionNameOrigin.X+2, _captionNameOrigin.Y+2), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.LevelName, _caption, _captionNameOrigin, new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
             
             _spriteBatch.End();
         }

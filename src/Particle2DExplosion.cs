@@ -78,7 +78,7 @@ namespace LaserBreaker
                     rotation,
                     origin,
                     SpriteEffects.None,
-                    (float)depth);
+                    depth);
             
         }
 

@@ -116,37 +116,37 @@ namespace LaserBreaker
             _spriteBatch.DrawString(GlobalResources.LevelName, _levelName, new Vector2(_levelNameOrigin.X + 2, _levelNameOrigin.Y + 2), new Color(70, 70, 70, 255));
             _spriteBatch.DrawString(GlobalResources.LevelName, _levelName, _levelNameOrigin, Color.White);
 
-            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Laser bonus: " , new Vector2(_levelNameOrigin.X -98 , _levelNameOrigin.Y + 102), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
-            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Time bonus: ", new Vector2(_levelNameOrigin.X -98   , _levelNameOrigin.Y + 152), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
-            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Lives bonus: ",  new Vector2(_levelNameOrigin.X - 98, _levelNameOrigin.Y + 202), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
-            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Total: ", new Vector2(_levelNameOrigin.X - 98, _levelNameOrigin.Y + 302), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Laser bonus: " , new Vector2(_levelNameOrigin.X -98 , _levelNameOrigin.Y + 102), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Time bonus: ", new Vector2(_levelNameOrigin.X -98   , _levelNameOrigin.Y + 152), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Lives bonus: ",  new Vector2(_levelNameOrigin.X - 98, _levelNameOrigin.Y + 202), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Total: ", new Vector2(_levelNameOrigin.X - 98, _levelNameOrigin.Y + 302), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
            
-            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Laser bonus: ", new Vector2(_levelNameOrigin.X - 100, _levelNameOrigin.Y + 100), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
-            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Time bonus: ", new Vector2(_levelNameOrigin.X - 100, _levelNameOrigin.Y + 150), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
-            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Lives bonus: ",  new Vector2(_levelNameOrigin.X - 100, _levelNameOrigin.Y + 200), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
-            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Total: ", new Vector2(_levelNameOrigin.X - 100, _levelNameOrigin.Y + 300), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Laser bonus: ", new Vector2(_levelNameOrigin.X - 100, _levelNameOrigin.Y + 100), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Time bonus: ", new Vector2(_levelNameOrigin.X - 100, _levelNameOrigin.Y + 150), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Lives bonus: ",  new Vector2(_levelNameOrigin.X - 100, _levelNameOrigin.Y + 200), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.Texts_30p, "Total: ", new Vector2(_levelNameOrigin.X - 100, _levelNameOrigin.Y + 300), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
            
-            _spriteBatch.DrawString(GlobalResources.Texts_30p, _lasersAvailables.ToString(), new  Vector2(_levelNameOrigin.X +152, _levelNameOrigin.Y + 102), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
-            _spriteBatch.DrawString(GlobalResources.Texts_30p, _lasersAvailables.ToString(), new  Vector2(_levelNameOrigin.X +150, _levelNameOrigin.Y + 100), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.Texts_30p, _lasersAvailables.ToString(), new  Vector2(_levelNameOrigin.X +152, _levelNameOrigin.Y + 102), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.Texts_30p, _lasersAvailables.ToString(), new  Vector2(_levelNameOrigin.X +150, _levelNameOrigin.Y + 100), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
             if (_gameMode == (int)GameData.GameMode.Arcade || _gameMode == (int)GameData.GameMode.Multiplayer || _gameMode == (int)GameData.GameMode.Training)
             {
-                _spriteBatch.DrawString(GlobalResources.Texts_30p, (GameData.MaxTime - _consumedTime ).ToString("####.##"), new  Vector2(_levelNameOrigin.X +152, _levelNameOrigin.Y + 152), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
-                _spriteBatch.DrawString(GlobalResources.Texts_30p, (GameData.MaxTime - _consumedTime).ToString("####.##"), new  Vector2(_levelNameOrigin.X +150, _levelNameOrigin.Y + 150), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
+                _spriteBatch.DrawString(GlobalResources.Texts_30p, (GameData.MaxTime - _consumedTime ).ToString("####.##"), new  Vector2(_levelNameOrigin.X +152, _levelNameOrigin.Y + 152), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                _spriteBatch.DrawString(GlobalResources.Texts_30p, (GameData.MaxTime - _consumedTime).ToString("####.##"), new  Vector2(_levelNameOrigin.X +150, _levelNameOrigin.Y + 150), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
             }
             else
             {
                 if (_gameMode == (int)GameData.GameMode.Panic)
                 {
-                    _spriteBatch.DrawString(GlobalResources.Texts_30p, _consumedTime.ToString("####.##"), new Vector2(_levelNameOrigin.X + 152, _levelNameOrigin.Y + 152), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
-                    _spriteBatch.DrawString(GlobalResources.Texts_30p, _consumedTime.ToString("####.##"), new Vector2(_levelNameOrigin.X + 150, _levelNameOrigin.Y + 150), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));                  
+                    _spriteBatch.DrawString(GlobalResources.Texts_30p, _consumedTime.ToString("####.##"), new Vector2(_levelNameOrigin.X + 152, _levelNameOrigin.Y + 152), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                    _spriteBatch.DrawString(GlobalResources.Texts_30p, _consumedTime.ToString("####.##"), new Vector2(_levelNameOrigin.X + 150, _levelNameOrigin.Y + 150), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));                  
                 }
             }
 
-            _spriteBatch.DrawString(GlobalResources.Texts_30p,  _deads.ToString(), new Vector2(_levelNameOrigin.X+ 152 , _levelNameOrigin.Y + 202), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
-            _spriteBatch.DrawString(GlobalResources.Texts_30p, _score.ToString("####.##"), new Vector2(_levelNameOrigin.X + 152, _levelNameOrigin.Y + 302), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.Texts_30p,  _deads.ToString(), new Vector2(_levelNameOrigin.X+ 152 , _levelNameOrigin.Y + 202), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.Texts_30p, _score.ToString("####.##"), new Vector2(_levelNameOrigin.X + 152, _levelNameOrigin.Y + 302), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
            
-            _spriteBatch.DrawString(GlobalResources.Texts_30p,  _deads.ToString(), new Vector2(_levelNameOrigin.X+ 150 , _levelNameOrigin.Y + 200), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
-            _spriteBatch.DrawString(GlobalResources.Texts_30p, _score.ToString("####.##"), new Vector2(_levelNameOrigin.X + 150, _levelNameOrigin.Y + 300), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.Texts_30p,  _deads.ToString(), new Vector2(_levelNameOrigin.X+ 150 , _levelNameOrigin.Y + 200), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+            _spriteBatch.DrawString(GlobalResources.Texts_30p, _score.ToString("####.##"), new Vector2(_levelNameOrigin.X + 150, _levelNameOrigin.Y + 300), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
             
             _spriteBatch.End();
         }

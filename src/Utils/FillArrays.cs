@@ -30,17 +30,17 @@ namespace LaserBreaker.Utils
 
                 textureToLoad = "";
 
-                blockPosition = new Vector2((int)Convert.ToInt32(blockInfoArray[0]), (int)Convert.ToInt32(blockInfoArray[1]));
+                blockPosition = new Vector2(Convert.ToInt32(blockInfoArray[0]), Convert.ToInt32(blockInfoArray[1]));
                 blockPosition.X += (100 + desplazamiento);
                 blockPosition.Y += 100;
                 blockInfo = 0;
 
                 if (blockInfoArray.Length == 5 || blockInfoArray.Length == 6)
                 {
-                    blockMovement = new Vector2((int)Convert.ToInt32(blockInfoArray[3]), (int)Convert.ToInt32(blockInfoArray[4]));
+                    blockMovement = new Vector2(Convert.ToInt32(blockInfoArray[3]), Convert.ToInt32(blockInfoArray[4]));
                     try
                     {
-                        blockInfo = (int)Convert.ToInt32(blockInfoArray[5]);
+                        blockInfo = Convert.ToInt32(blockInfoArray[5]);
                     }
                     catch
                     {
@@ -74,12 +74,12 @@ namespace LaserBreaker.Utils
             block = file.ReadLine();
             blockInfoArray = block.Split(',');
 
-            blockPosition = new Vector2((int)Convert.ToInt32(blockInfoArray[0]), (int)Convert.ToInt32(blockInfoArray[1]));
+            blockPosition = new Vector2(Convert.ToInt32(blockInfoArray[0]), Convert.ToInt32(blockInfoArray[1]));
             blockPosition.X += (100 + desplazamiento);
             blockPosition.Y += 100;
 
             if (blockInfoArray.Length == 5)
-                blockMovement = new Vector2((int)Convert.ToInt32(blockInfoArray[3]), (int)Convert.ToInt32(blockInfoArray[4]));
+                blockMovement = new Vector2(Convert.ToInt32(blockInfoArray[3]), Convert.ToInt32(blockInfoArray[4]));
             else
                 blockMovement = Vector2.Zero;
 

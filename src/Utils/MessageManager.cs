@@ -75,7 +75,7 @@ namespace LaserBreaker.Utils
             {
                 for (int i = 0; i < MessageList.Count; i++)
                 {
-                    _sbatch.DrawString(GlobalResources.Texts_15p, MessageList[i], MessagePositions[i],new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp((float)mAlphaValue, 0, 255)));
+                    _sbatch.DrawString(GlobalResources.Texts_15p, MessageList[i], MessagePositions[i],new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
                 }
             }
         }
