@@ -170,7 +170,7 @@ namespace LaserBreaker
             _sbatch.Draw(_anim[GameData.MainMenuIndexAnim], new Vector2(632, 76), Color.White);
 
             // Draw blackPixel
-            _sbatch.Draw(_bpixel, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, 0.3f));
+            _sbatch.Draw(_bpixel, new Rectangle(0, 0, GameSettings.Width, GameSettings.Height), new Color(0, 0, 0, 0.3f));
 
 
             #region Caption

@@ -284,9 +284,7 @@ namespace LaserBreaker
 
         private float getInterliniate()
         {
-            float result = 0;
-
-            result = (MaxY - StartingY) / linesToDraw.Count - GlobalResources.Texts_17p.MeasureString(_Story).Y;
+            float result = (MaxY - StartingY) / linesToDraw.Count - GlobalResources.Texts_17p.MeasureString(_Story).Y;
 
             result += GlobalResources.Texts_17p.MeasureString(_Story).Y;
 

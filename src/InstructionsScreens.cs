@@ -247,9 +247,7 @@ namespace LaserBreaker
 
         private float getE()
         {
-            float E = 0;
-
-            E = (MaxY - StartingY) / TotalLines; //calcular el espaciado del comineit de parrafo
+            float E = (MaxY - StartingY) / TotalLines; //calcular el espaciado del comineit de parrafo
             MaxY -= ( TotalParagraphs * E);
             E = (MaxY - StartingY) / TotalLines; //calcular el espaciado del comineit de parrafo        
 

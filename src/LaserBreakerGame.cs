@@ -52,8 +52,8 @@ namespace LaserBreaker
             graphics = new GraphicsDeviceManager(this);
             Content.RootDirectory = "Content";
 
-            Height = 720;
-            Width = 1280;
+            Height = GameSettings.Height;
+            Width = GameSettings.Width;
 
         }
 
@@ -203,8 +203,7 @@ namespace LaserBreaker
                         }
                         else
                         {
-                            SignedInGamer sig = Gamer.SignedInGamers[1];
-                            gamer.Add(sig);
+                            gamer.Add(Gamer.SignedInGamers[1]);
                             profile.Add(gamer[gamer.Count - 1].GetProfile());
 
                             GameData.AmIPlayingMulti = true;
@@ -348,9 +347,7 @@ namespace LaserBreaker
 
         private void CheckForProfileChange()
         {
-            SignedInGamer SingIn = Gamer.SignedInGamers[GameData.activePlayer];
-
-            if (GameData.OnePlayerGamer != SingIn)
+            if (GameData.OnePlayerGamer != Gamer.SignedInGamers[GameData.activePlayer])
             {
                 if (Gamer.SignedInGamers[GameData.activePlayer] == null)
                 {

@@ -172,7 +172,7 @@ namespace LaserBreaker
             _sbatch.Draw(_image, Vector2.Zero, Color.White);
             
             _sbatch.Draw(_anim[GameData.MainMenuIndexAnim], new Vector2(632, 76), Color.White);
-            _sbatch.Draw(_bpixel,new Rectangle(0,0,1280,720),new Color(0.0f,0.0f,0.0f,0.3f));
+            _sbatch.Draw(_bpixel,new Rectangle(0,0,GameSettings.Width,GameSettings.Height),new Color(0.0f,0.0f,0.0f,0.3f));
 
 
             _sbatch.DrawString(GlobalResources.Texts_15p, "GAMERTAG", new Vector2(162, 172), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));

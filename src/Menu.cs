@@ -235,7 +235,7 @@ namespace LaserBreaker
             _sbatch.Draw(_background, Vector2.Zero, Color.White);
 
             _sbatch.Draw(_anim[GameData.MainMenuIndexAnim], new Vector2(632, 76), Color.White);
-            _sbatch.Draw(_bpixel, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, .3f));
+            _sbatch.Draw(_bpixel, new Rectangle(0, 0, GameSettings.Width, GameSettings.Height), new Color(0, 0, 0, .3f));
 
             Color shadow = new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255));
             Color white = new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255));

@@ -233,7 +233,7 @@ namespace LaserBreaker
             else
             {
                 _sbatch.Draw(_mainMenuAnim[GameData.MainMenuIndexAnim], new Vector2(632, 76), Color.White);
-                _sbatch.Draw(_bpixel, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, .3f));
+                _sbatch.Draw(_bpixel, new Rectangle(0, 0, GameSettings.Width, GameSettings.Height), new Color(0, 0, 0, .3f));
 
                 #region Texto A start
                 _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.Press, new Vector2(102, 279), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));

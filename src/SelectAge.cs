@@ -411,7 +411,7 @@ namespace LaserBreaker
 
 
             _sbatch.Draw(_anim[GameData.MainMenuIndexAnim], new Vector2(632, 76), Color.White);
-            _sbatch.Draw(_bpixel, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, .3f));
+            _sbatch.Draw(_bpixel, new Rectangle(0, 0, GameSettings.Width, GameSettings.Height), new Color(0, 0, 0, .3f));
             int aumentay = 0, aumentax = -1;
 
             _sbatch.DrawString(GlobalResources.Texts_40p, _selectedAge + ": " + _Caption, new Vector2(262, 132), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));

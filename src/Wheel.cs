@@ -21,7 +21,7 @@ namespace LaserBreaker
         Vector2 _maxpos;
 
         public float _rotation;
-        public float _circle = 6.28318548f;
+        public float _circle = MathHelper.TwoPi;
         public bool _active;
         public bool _visible;
 

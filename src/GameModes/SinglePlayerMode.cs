@@ -25,7 +25,7 @@ namespace LaserBreaker.GameModes
             GameData.SetDifficulty(GameData.Difficulty);
             _InstructionsScreen = new InstructionsScreens(game);
             _levelManager = new Utils.LevelManager(game, 1, gameMode);
-            _bpixel = _bpixel = game.Content.Load<Texture2D>(@"Textures/bp");
+            _bpixel = game.Content.Load<Texture2D>(@"Textures/bp");
             _pause = new PauseScreen(game,null);
 
             _game = game;

@@ -25,7 +25,7 @@ namespace LaserBreaker.Utils
                 if (GameData.CanILoadSave && GameData.device.IsConnected)
                 {
 
-                    SaveGame _sg = new SaveGame();
+                    SaveGame _sg;
 
                     GameData.saveData.maxScores.Sort();
                     GameData.saveData.maxScores.Reverse();
@@ -36,13 +36,11 @@ namespace LaserBreaker.Utils
 
                     if (_sg.maxScores.Count > 10)
                     {
-                        int count2 = _sg.maxScores.Count - 10;
-                        _sg.maxScores.RemoveRange(10, count2);
+                        _sg.maxScores.RemoveRange(10, _sg.maxScores.Count - 10);
                     }
                     if (_sg.maxScoresSurvival.Count > 10)
                     {
-                        int count2 = _sg.maxScoresSurvival.Count - 10;
-                        _sg.maxScoresSurvival.RemoveRange(10, count2);
+                        _sg.maxScoresSurvival.RemoveRange(10, _sg.maxScoresSurvival.Count - 10);
                     }
 
                     try
