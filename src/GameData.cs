@@ -91,7 +91,7 @@ namespace LaserBreaker
 
         public static bool IsDemo;
 
-        // 0=inglês 1=portugues 2=frances 3=alemao
+        // 0=inglés 1=español 2=italiano 3=francés
         public static int LanguageDefault = 0;
 
         public static bool Vibration = false;

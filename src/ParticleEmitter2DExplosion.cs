@@ -116,7 +116,7 @@ namespace LaserBreaker
             if (_active)
             {        
             // Go through the particles
-            int tontosMios = 0;
+            int inactiveParticles = 0;
             for (int i = 0; i < particles.Length; i++)
             {
                 // Make sure the particle is active
@@ -127,12 +127,12 @@ namespace LaserBreaker
                 }
                 else
                 {
-                    tontosMios++;   
+                    inactiveParticles++;   
                 
                 }
             }
 
-            if (tontosMios == particles.Length)
+            if (inactiveParticles == particles.Length)
             {
                 _active = false;
             }

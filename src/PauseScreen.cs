@@ -14,7 +14,7 @@ namespace LaserBreaker
 
         Game _game;
 
-        Texture2D _bpixel, _AButton;
+        Texture2D _bpixel, _BackButton;
 
         double _elapsed;
         bool _ActionAllowed;
@@ -26,7 +26,7 @@ namespace LaserBreaker
             _game = game;
             _sbatch = new SpriteBatch(game.GraphicsDevice);
             _bpixel = GameData.GlobalContentManager.Load<Texture2D>("Textures/bp");
-            _AButton = GameData.GlobalContentManager.Load<Texture2D>("Textures/Buttons/button_back");
+            _BackButton = GameData.GlobalContentManager.Load<Texture2D>("Textures/Buttons/button_back");
         }
 
         public void Update(GameTime gameTime)
@@ -114,7 +114,7 @@ namespace LaserBreaker
                 _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.Pause, new Vector2(text_x,280), Color.White);
                 _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.ResumeGame, new Vector2(580, 350), Color.White);
                 _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.ExitGame, new Vector2(580, 390), Color.White);
-                _sbatch.Draw(_AButton, new Rectangle(520, 342 + (SelectedOption * 40), 40, 40), Color.White);
+                _sbatch.Draw(_BackButton, new Rectangle(520, 342 + (SelectedOption * 40), 40, 40), Color.White);
                 _sbatch.End();
             }
         }

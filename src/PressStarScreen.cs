@@ -16,7 +16,7 @@ namespace LaserBreaker
         SpriteBatch _sbatch;
         Texture2D _bpixel;
         Game _game;
-        Texture2D _AButton;
+        Texture2D _StartButton;
         Texture2D _flechai;
         Texture2D _flechad;
         List<Texture2D> _mainMenuAnim = new List<Texture2D>();
@@ -41,7 +41,7 @@ namespace LaserBreaker
         public PressStarScreen(Game game, string asset, List<Texture2D> mainMenuAnim, List<SignedInGamer> gamer)
         {
             _image = new Block(game, asset, 0, 0, Vector2.Zero, false, 0, new Point(1280, 720), new Point(1280, 720));
-            _AButton = game.Content.Load<Texture2D>(@"Textures/Buttons/button_start");
+            _StartButton = game.Content.Load<Texture2D>(@"Textures/Buttons/button_start");
             _flechai = game.Content.Load<Texture2D>(@"Screens/arrow_iz");
             _flechad = game.Content.Load<Texture2D>(@"Screens/arrow_de");
             _bpixel = game.Content.Load<Texture2D>(@"Textures/bp");
@@ -237,11 +237,11 @@ namespace LaserBreaker
 
                 #region Texto A start
                 _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.Press, new Vector2(102, 279), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
-                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.ToContinue, new Vector2(GlobalResources.Texts_15p.MeasureString(IngameTexts.Press).Length() + _AButton.Width + 103, 279), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.ToContinue, new Vector2(GlobalResources.Texts_15p.MeasureString(IngameTexts.Press).Length() + _StartButton.Width + 103, 279), new Color((byte)70, (byte)70, (byte)70, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
 
                 _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.Press, new Vector2(100, 277), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
-                _sbatch.Draw(_AButton, new Rectangle((int)GlobalResources.Texts_15p.MeasureString(IngameTexts.Press).Length() + 100, 257, _AButton.Width, _AButton.Height), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
-                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.ToContinue, new Vector2(GlobalResources.Texts_15p.MeasureString(IngameTexts.Press).Length() + _AButton.Width + 101, 277), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                _sbatch.Draw(_StartButton, new Rectangle((int)GlobalResources.Texts_15p.MeasureString(IngameTexts.Press).Length() + 100, 257, _StartButton.Width, _StartButton.Height), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
+                _sbatch.DrawString(GlobalResources.Texts_15p, IngameTexts.ToContinue, new Vector2(GlobalResources.Texts_15p.MeasureString(IngameTexts.Press).Length() + _StartButton.Width + 101, 277), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValue, 0, 255)));
                 #endregion
             }
 

@@ -47,7 +47,7 @@ namespace LaserBreaker.Entities
 
         public int _desplazamiento;
 
-        MessageManager _mesageManager;
+        MessageManager _messageManager;
 
         SoundEffect _fire;
 
@@ -128,7 +128,7 @@ namespace LaserBreaker.Entities
             _MPressStart = new MultiPlayerPressStart(game.GraphicsDevice,game.Content,_desplazamiento);
 
             //Text Messages manager
-            _mesageManager = new MessageManager(game,_spriteBatch);
+            _messageManager = new MessageManager(game,_spriteBatch);
 
             //Manejador de Explosiones
             _explosionManager = new ExplosionManage(game);
@@ -140,7 +140,7 @@ namespace LaserBreaker.Entities
             _blockManager = new BlockManage(game, file, _explosionManager,_desplazamiento);
 
             //Manejador de Laseres
-            _laserManager = new LaserManage(game,_blockManager.getBlockList(), _explosionManager, _wheelManager,file,_spriteBatch,_mesageManager, _scoreScreen,_desplazamiento, gameMode);
+            _laserManager = new LaserManage(game,_blockManager.getBlockList(), _explosionManager, _wheelManager,file,_spriteBatch,_messageManager, _scoreScreen,_desplazamiento, gameMode);
 
         }
 
@@ -271,7 +271,7 @@ namespace LaserBreaker.Entities
                 _explosionManager.Update(gametime);
                 _blockManager.Update(gametime);
                 _laserManager.Update(gametime);
-                _mesageManager.Update(gametime);
+                _messageManager.Update(gametime);
 
                 if (_wheelManager.IsAWheelActive())
                 {
@@ -421,7 +421,7 @@ namespace LaserBreaker.Entities
                     _spriteBatch.Begin();
                     _explosionManager.Draw(gameTime);
                     _laserManager.Draw(gameTime);
-                    _mesageManager.Draw(gameTime);
+                    _messageManager.Draw(gameTime);
                     _spriteBatch.End();
                 }
             }

@@ -184,8 +184,8 @@ namespace LaserBreaker.Utils
                     var test = Vector2.Distance(_laserList[0].position, check_position);
                     if (test >= distance)
                     {
-                        int num = BlockBehavior.GetBehavior(rebote._blockColor, _laserList[0]._laserColor);
-                        if (num == 3)
+                        int behavior = BlockBehavior.GetBehavior(rebote._blockColor, _laserList[0]._laserColor);
+                        if (behavior == 3)
                         {
                             _laserList[0].position = punto.Value;
                             Vector2 topLeft = new Vector2(rebote._bbox.Min.X, rebote._bbox.Min.Y);
@@ -269,7 +269,7 @@ namespace LaserBreaker.Utils
                             _reboundFX.Play();
                         }
 
-                        if (num == 2)
+                        if (behavior == 2)
                         {
                             _explosionManager.CreateExplosion(new Vector2(_laserList[0].position.X, _laserList[0].position.Y), rebote._blockColor, rebote._blockColor, 50);
                             _explosionFX.Play();
