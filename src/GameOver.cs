@@ -38,7 +38,7 @@ namespace LaserBreaker
 
         public void Update(GameTime gameTime)
         {
-            elapsed += gameTime.ElapsedGameTime.Milliseconds;
+            elapsed += gameTime.ElapsedGameTime.TotalMilliseconds;
             if (_gameMode != (int)GameData.GameMode.Multiplayer)
             {
                 MediaPlayer.Stop();

@@ -34,7 +34,7 @@ namespace LaserBreaker
 
         public void Update(GameTime gameTime)
         {
-            elapsed += gameTime.ElapsedGameTime.Milliseconds;
+            elapsed += gameTime.ElapsedGameTime.TotalMilliseconds;
 
             if (elapsed > 2000)
             {

@@ -37,6 +37,7 @@ namespace LaserBreaker
             _background = new Block(game, l.ReadLine(), 0, 0, new Vector2(0, 0), false, 0, new Point(1280, 720), new Point(1280, 720));
             _front_image = new Block(game, @"Levels/basealpha", 0, 0, new Vector2(0, 0), false, 0, new Point(1280, 720), new Point(1280, 720));
             _marco = new Block(game, l.ReadLine(), 0, 0, new Vector2(0, 0), false, 0, new Point(1280, 720), new Point(1280, 720));
+            l.Close();
 
             _pause = new PauseScreen(game, null);
 

@@ -169,7 +169,7 @@ namespace LaserBreaker
                     }
                     else
                     {
-                        _explosion.RemoveAt(i);
+                        _explosion.RemoveAt(i--);
                     }
                 }
             }

@@ -31,7 +31,7 @@ namespace LaserBreaker
 
         public void Update(GameTime gameTime)
         {
-            _elapsed += gameTime.ElapsedGameTime.Milliseconds;
+            _elapsed += gameTime.ElapsedGameTime.TotalMilliseconds;
             if (_elapsed >= 300)
                 _ActionAllowed = true;
             else

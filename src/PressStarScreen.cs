@@ -99,7 +99,7 @@ namespace LaserBreaker
             }
             #endregion
 
-            _elapsed += gameTime.ElapsedGameTime.Milliseconds;
+            _elapsed += gameTime.ElapsedGameTime.TotalMilliseconds;
 
             if (GameData.BuildANewPressStartScreen)
             {
@@ -182,7 +182,7 @@ namespace LaserBreaker
 
             #region Press to start
             if(_FirstMovementAllowed)
-              for (PlayerIndex id = 0; id <= PlayerIndex.Three; id++)
+              for (PlayerIndex id = 0; id <= PlayerIndex.Four; id++)
             {
                 
                     if (GamePad.GetState(id).Buttons.Start == ButtonState.Pressed 

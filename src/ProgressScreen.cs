@@ -179,7 +179,7 @@ namespace LaserBreaker
                 Color.White); //logo completo
             _sbatch.Draw(_bpixel, new Rectangle(0, 0, GameSettings.Width, GameSettings.Height), new Color(0f, 0f, 0f, .3f));
             _sbatch.DrawString(GlobalResources.Texts_40p, _caption,
-                new Vector2(_sbatch.GraphicsDevice.Viewport.Width / 2 - GlobalResources.Texts_40p.MeasureString("ARCADE MODE PROGRESS").X / 2, 100),
+                new Vector2(_sbatch.GraphicsDevice.Viewport.Width / 2 - GlobalResources.Texts_40p.MeasureString(_caption).X / 2, 100),
                 new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(mAlphaValueForBack, 0, 255)));
 
             for (int i = 0; i < _actPCTJ; i++)

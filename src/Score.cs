@@ -94,7 +94,7 @@ namespace LaserBreaker
         public void Update(GameTime gameTime)
         {
             // The time since Update was called last.
-            elapsed += gameTime.ElapsedGameTime.Milliseconds;
+            elapsed += gameTime.ElapsedGameTime.TotalMilliseconds;
             
                 mFadeDelay -= gameTime.ElapsedGameTime.TotalSeconds;
 

@@ -25,6 +25,7 @@ namespace LaserBreaker
         public bool _IHaveBack, _IHaveSelectedAge;
 
         GamePadState gLastState, gstate;
+        KeyboardState kLastState;
 
         bool[] zones = new bool[10];
 
@@ -258,7 +259,7 @@ namespace LaserBreaker
                 GameData.LastLevel = GameData.Level + 4;
                 _IHaveSelectedAge = true;
             }
-            else if(kstate.IsKeyDown(Keys.A) && !zones[_selectedAge - 1])
+            else if(kstate.IsKeyDown(Keys.A) && !kLastState.IsKeyDown(Keys.A) && !zones[_selectedAge - 1])
             {
                 _errorFX.Play();
             }
@@ -291,6 +292,7 @@ namespace LaserBreaker
                 _beepFX.Play();
             }
 
+            kLastState = kstate;
             gLastState = gstate;
 
             gstate = GamePad.GetState(GameData.activePlayer);

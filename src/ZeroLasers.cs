@@ -51,7 +51,7 @@ namespace LaserBreaker
         double elapsed = 0;
         public void Update(GameTime gameTime)
         {
-            elapsed += gameTime.ElapsedGameTime.Milliseconds;
+            elapsed += gameTime.ElapsedGameTime.TotalMilliseconds;
             if (elapsed > 2000)
             {
                 _AnimationFinished = true;

@@ -141,6 +141,7 @@ namespace LaserBreaker.Entities
 
             //Manejador de Laseres
             _laserManager = new LaserManage(game,_blockManager.getBlockList(), _explosionManager, _wheelManager,file,_spriteBatch,_messageManager, _scoreScreen,_desplazamiento, gameMode);
+            file.Close();
 
         }
 

@@ -195,8 +195,8 @@ namespace LaserBreaker.Utils
                             if (punto == topLeft || punto == botLeft || punto == topRigth || punto == botRigth)
                             {
                                 Vector2 z = new Vector2(-1, -1), t = new Vector2(-1, 1), p = new Vector2(1, -1), q = new Vector2(1, 1);
-                                Vector2 reflex = Vector2.Normalize(-_laserList[0].speed_laser);
-                                Vector2 directionNorm = Vector2.Normalize(_laserList[0].speed_laser);
+                                Vector2 reflex = new Vector2(Math.Sign(-_laserList[0].speed_laser.X), Math.Sign(-_laserList[0].speed_laser.Y));
+                                Vector2 directionNorm = -reflex;
                                 bool pointInside1 = CheckPoint(_laserList[0].position + z), pointInside2 = CheckPoint(_laserList[0].position + t), pointInside3 = CheckPoint(_laserList[0].position + p), pointInside4 = CheckPoint(_laserList[0].position + q);
                                 if (z == reflex)
                                     pointInside1 = false;
@@ -224,7 +224,7 @@ namespace LaserBreaker.Utils
                                 else if (pointInside4)
                                     _laserList[0].speed_laser *= q;
                                 else
-                                    _laserList[0].speed_laser *= reflex;
+                                    _laserList[0].speed_laser = -_laserList[0].speed_laser;
                             }
                             else if (_laserList[0].position.X == rebote._bbox.Min.X || _laserList[0].position.X == rebote._bbox.Max.X)
                             {

@@ -45,14 +45,14 @@ namespace LaserBreaker.Utils
 
                     try
                     {
-                        StorageContainer container = GameData.device.OpenContainer("LaserBreaker");
+                        using StorageContainer container = GameData.device.OpenContainer("LaserBreaker");
                         string filepath = Path.Combine(container.Path, "laserbreaker.sav");
 
                         if (File.Exists(filepath))
                         {
                             File.Delete(filepath);
                         }
-                        FileStream stream = File.Open(filepath, FileMode.Create);
+                        using FileStream stream = File.Open(filepath, FileMode.Create);
                         XmlSerializer serializer = new XmlSerializer(typeof(SaveGame));
                         serializer.Serialize(stream, _sg);
 
@@ -73,11 +73,11 @@ namespace LaserBreaker.Utils
                 {
                     try
                     {
-                        StorageContainer container = GameData.device.OpenContainer("LaserBreaker");
+                        using StorageContainer container = GameData.device.OpenContainer("LaserBreaker");
                         string filepath = Path.Combine(container.Path, "laserbreaker.sav");
 
 
-                        FileStream stream = File.OpenRead(filepath);
+                        using FileStream stream = File.OpenRead(filepath);
                         XmlSerializer serializer = new XmlSerializer(typeof(SaveGame));
                         SaveGame _sg = (SaveGame)serializer.Deserialize(stream);
                         stream.Close();

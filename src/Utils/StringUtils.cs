@@ -18,8 +18,11 @@ namespace LaserBreaker.Utils
 
                  while (true)
                  {
-                     if (OriginalChain[CurIndex] == ' ')
+                     if (OriginalChain[CurIndex] == ' ' || CurIndex == PrevIndex)
                      {
+                         if (CurIndex == PrevIndex)
+                             CurIndex += CharactersPerLine;
+
                          string temp = OriginalChain.Substring(PrevIndex, CurIndex - PrevIndex);
 
                          temp = temp.Trim(new char[]{' '});
@@ -68,8 +71,11 @@ namespace LaserBreaker.Utils
 
                  while (true)
                  {
-                     if (OriginalChain[CurIndex] == ' ')
+                     if (OriginalChain[CurIndex] == ' ' || CurIndex == PrevIndex)
                      {
+                         if (CurIndex == PrevIndex)
+                             CurIndex += CharactersPerLine;
+
                          Texto = OriginalChain.Substring(PrevIndex, CurIndex - PrevIndex);
                          Result.Add(Texto.Trim());
 
